@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class PlayGameManager : Photon.MonoBehaviour {
+	#region Reference
+	public Transform BikerPrefab;
+	#endregion Reference
+	
+	
+	void Awake()
+	{
+		if (Preference.GameMode == GameModes.Multiple)
+		{
+			if(!PhotonNetwork.connected)
+			{
+				Application.LoadLevel(0);
+				return;
+			}
+			
+			float posXyz_3 = (Game.PositionID!=0) ? 1.4f : -1.4f;
+			float posXyz_4 = 3.0f;
+			Vector3 POSITION = new Vector3(posXyz_3,0f,posXyz_4);
+
+			PhotonNetwork.isMessageQueueRunning = true;
+			Game.bTrans = PhotonNetwork.Instantiate(BikerPrefab.name, POSITION, Quaternion.identity, 0).transform;		
+		}
+	}
+	
+	
+	void Update()
+	{
+	}
+	
+	void SendPlayerScore()
+	{
+		photonView.RPC("AddPlayerScore", PhotonTargets.All, Preference.PlayerName, Preference.FinalPoints);
+	}
+	
+	void PauseAll (bool val)
+	{
+		photonView.RPC("GamePause", PhotonTargets.All, val);
+	}
+	
+	#region RPC
+	
+	[RPC]
+	void GamePause (bool val)
+	{
+		SendMessage("PauseState", val);	
+	}
+	
+	[RPC]
+	void AddPlayerScore(string pName, int score)
+	{
+		Game.ScoreList.Add(new ScoreCard(pName, score));
+	}
+	#endregion RPC
+}

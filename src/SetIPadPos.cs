@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves this object by Offset once at Awake, only when the device model is exactly "iPad".
+/// </summary>
+public class SetIPadPos : MonoBehaviour {
+	public Vector3 Offset=Vector3.zero;
+	// Use this for initialization
+	void Awake () 
+	{
+		if( SystemInfo.deviceModel == "iPad" )
+		{
+			this.transform.Translate(Offset);
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
