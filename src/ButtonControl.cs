@@ -115,7 +115,7 @@ public class ButtonControl : MonoBehaviour {
 		
 		foreach(Touch T in Input.touches) {
 			if (guiTexture.HitTest(T.position)) {
-				return (T.phase == TouchPhase.Began) ? TouchStates.Began : ((T.phase == TouchPhase.Ended || T.phase == TouchPhase.Canceled) ? TouchStates.Ended : TouchStates.Moved);
+				return (T.phase == TouchPhase.Began) ? TouchStates.Begin : ((T.phase == TouchPhase.Ended || T.phase == TouchPhase.Canceled) ? TouchStates.End : TouchStates.Hold);
 			}
 		}
 		return TouchStates.No;

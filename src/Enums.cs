@@ -30,7 +30,8 @@ public enum BikerStates
 	Nothing = 0,
 	Started = 1,
 	FallLeft = 2,
-	FallRight = 3
+	FallRight = 3,
+	Normal = 4
 }
 
 public enum ConnectionState
