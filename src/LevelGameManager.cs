@@ -23,6 +23,7 @@ public class LevelGameManager : Photon.MonoBehaviour {
 	{
 		if (checkForGamePlay && PhotonNetwork.playerList.Length == PhotonNetwork.room.maxPlayers - 1)
 		{
+			PhotonNetwork.isMessageQueueRunning = false;
 			Application.LoadLevel(1);
 		}
 		

@@ -1,4 +1,5 @@
 // Test helpers: a start of the game in this process, through the start's own code, without real time.
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -19,4 +20,43 @@ static class Play
 	public static string Do(params string[] commands) => string.Concat(commands.Select(Program.Do));
 
 	public static GameObject Find(string name) => GameObject.Find(name);
+
+	/// <summary>Start, Single Player and the countdown; with no traffic, only the slots a test adds.</summary>
+	public static void Ride(bool traffic = false, params string[] args)
+	{
+		Start(null, args);
+		Do("tap Start", "tap SinglePlayer", "wait 3.5");
+		Assert.Equal(GameStates.Running, Preference.GameState);
+		if (!traffic)
+		{
+			VechiclesManager.SlotList.ForEach(s => s.MakeDead());
+			VechiclesManager.SlotList.Clear();
+		}
+	}
+
+	/// <summary>A slot this far ahead of the bike, with a vehicle id per lane (-1 none).</summary>
+	public static VechiclesSlot Slot(float ahead, float left, float middle, float right)
+	{
+		VechiclesSlot slot = new VechiclesSlot(Game.bTrans.position.z + ahead, new[] { new Vector3(left, middle, right) });
+		VechiclesManager.SlotList.Add(slot);
+		Do("wait 0.1");
+		return slot;
+	}
+
+	/// <summary>What the scripts and the plugin stand-in print while the action runs.</summary>
+	public static string Output(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(sw);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(old);
+		}
+		return sw.ToString();
+	}
 }
