@@ -43,6 +43,15 @@ static class Play
 		return slot;
 	}
 
+	/// <summary>Rides into a vehicle put in the bike's lane; returns once the ride has ended.</summary>
+	public static void Crash()
+	{
+		Do("tilt 0", "wait 3");
+		Slot(6, -1, 0, -1);
+		for (int i = 0; i < 90 && Preference.GameState == GameStates.Running; i++)
+			Do("wait 0.033");
+	}
+
 	/// <summary>What the scripts and the plugin stand-in print while the action runs.</summary>
 	public static string Output(Action action)
 	{

@@ -142,11 +142,7 @@ public class RideTests
 	{
 		Play.Ride();
 		Preference.PlayerName = "RiderWithALongName";
-		Play.Do("wait 3");
-		Play.Slot(6, -1, 0, -1);
-		Play.Do("tilt 0.2");
-		for (int i = 0; i < 90 && Preference.GameState == GameStates.Running; i++)
-			Play.Do("wait 0.033");
+		Play.Crash();
 		int final = Mathf.RoundToInt(300f / Mathf.Clamp(Time.time, 1, 300) * (Preference.DistanceTravelled + Preference.GainedPoints)) / 10 * 10;
 		Play.Do("wait 1");
 		Assert.Equal(BikerStates.FallRight, Bike.BikerState);
