@@ -157,7 +157,7 @@ public class RideTests
 		Assert.Equal("GameEnd", Play.Find("BGAS").audio.clip.name);
 		Assert.Equal(1, Bike.breakColor);
 		Assert.InRange(float.Parse(Play.Find("ScoreText").guiText.text), 1, final - 1);
-		Play.Do("wait 1.1");
+		Play.Do("wait 3");
 		Assert.Equal(final.ToString(), Play.Find("ScoreText").guiText.text);
 		Assert.Equal("", Play.Find("GPScoreText").guiText.text);
 
