@@ -115,8 +115,7 @@ public class Biker : MonoBehaviour
         Utility.SetVisibility(breakPlate, val);
         Utility.SetVisibility(ShadowPivot.gameObject, val);
         playerText.gameObject.active = val;
-        // Dirt is turned off here, but CheckForSmoke sets it again every frame from the lateral
-        // position.
+        // Dirt is turned off here; CheckForSmoke keeps it off while the bike lies fallen.
         sandDirt.particleEmitter.emit = false;
     }
 
@@ -143,8 +142,8 @@ public class Biker : MonoBehaviour
             }
             preBikeSmokeState = BikeSmokeState;
         }
-        // Dirt is emitted only when the bike is more than 2.25 units off centre.
-        sandDirt.particleEmitter.emit = Mathf.Abs(transform.position.x) > 2.25f ? true : false;
+        // Dirt is emitted only when the bike is more than 2.25 units off centre and not fallen.
+        sandDirt.particleEmitter.emit = Mathf.Abs(transform.position.x) > 2.25f && BikerState != BikerStates.FallLeft && BikerState != BikerStates.FallRight ? true : false;
     }
     void ColorSmoke()
     {

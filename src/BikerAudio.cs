@@ -31,14 +31,15 @@ public class BikerAudio : MonoBehaviour
         // Clips change only on state transitions, so a looping clip is not restarted every frame.
         if (preState != biker.BikeAudioState)
         {
+            // A new state ends the wait of the start clip, so SetNormal fires only if the state
+            // stays Start for 13 s.
+            CancelInvoke("SetNormal");
             switch (biker.BikeAudioState)
             {
                 case BikeAudioStates.Start:
                     bikerAS.clip = startAC;
                     bikerAS.loop = false;
                     bikerAS.Play();
-                    // Invoke is not cancelled, so SetNormal fires 13 s later even if the state has
-                    // changed since.
                     Invoke("SetNormal", maxStartCnt);
                     break;
                 case BikeAudioStates.Stop:

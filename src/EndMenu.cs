@@ -103,9 +103,10 @@ public class EndMenu : MonoBehaviour {
 		if(score<finalScore)
 		{
 			score+=Time.deltaTime * noofNoPerSec;
-			// The clamp stops the counter from passing finalScore, which also ends the count-up.
-			score=Mathf.Clamp(Mathf.Round(score), 0, finalScore);
-			scoreTxt.text=score.ToString();
+			// The clamp stops the counter from passing finalScore, which also ends the count-up;
+			// only the shown score is rounded, so small steps still add up.
+			score=Mathf.Clamp(score, 0, finalScore);
+			scoreTxt.text=Mathf.Round(score).ToString();
 		}
 		
 	}

@@ -31,8 +31,9 @@ public class GameAudio : MonoBehaviour {
 
     void GameEnd()
     {
-        // Loop stays true from Start, so the closing clip repeats unless loop is cleared first.
+        // Start set the source to loop the running music; the closing clip plays once.
         BGAS.clip = GameEndAS;
+        BGAS.loop = false;
         BGAS.Play();
     }
 }

@@ -101,8 +101,9 @@ public class VechiclesManager : Photon.MonoBehaviour {
 			float distFront = SlotList[0].position.z - Game.bTrans.position.z;
 			float disBehind = -10f; 
 			// New slot once the newest is over 10 behind the bike, e.g. bike z 100, slot z 89
-			// gives -11, new slot at z 135.
-			if(distFront < disBehind) //create new slot if player too close to end on slot
+			// gives -11, new slot at z 135. In a network game one peer makes the shared slots: the
+			// master client, or the one still riding once a score has come in.
+			if(distFront < disBehind && (Preference.GameMode == GameModes.Single || PhotonNetwork.isMasterClient || Game.ScoreList.Count > 0)) //create new slot if player too close to end on slot
 				CreateSlot(35f);
 		}
 	}
@@ -212,7 +213,9 @@ public class VechiclesManager : Photon.MonoBehaviour {
 										}
 										
 										// continue skips RemoveFirst, so the threshold stays after
-										// a swerve.
+										// a swerve; a vehicle moved to a lane on the right is not
+										// visited again this frame.
+										c = Mathf.Max(c, bLan);
 										continue;
 									}
 								}
@@ -271,6 +274,10 @@ public class VechiclesManager : Photon.MonoBehaviour {
 		if(slot.slotCells == null || row < 0 || row >= slot.slotCells.GetLength(0))
 			return;
 		if(cLan < 0 || cLan >= slot.slotCells.GetLength(1) || tLan < 0 || tLan >= slot.slotCells.GetLength(1))
+			return;
+		
+		// The other peer may have sent the same swerve, already made here.
+		if(slot.slotCells[row, cLan].vechicleId == -1)
 			return;
 		
 		// Blinker and threshold clearing need spawned vehicles. The lane move applies even to dead

@@ -41,6 +41,8 @@ public class RideTests
 		Assert.Equal(335, Bike.WheelingPivot.localEulerAngles.x, 1);
 		Assert.Equal("Wheeling", sound.clip.name);
 		Assert.Equal(0.609375f, Play.Find("LSide").GetComponent<ParticleAnimator>().colorAnimation[0].r);
+		Play.Do("wait 13");
+		Assert.Equal("Wheeling", sound.clip.name);
 		Play.Do("release", "wait 0.5");
 		Assert.Equal(BikeSmokeStates.White, Bike.BikeSmokeState);
 		Assert.Equal("Running", sound.clip.name);
@@ -105,8 +107,10 @@ public class RideTests
 		VechicleCell cell = slot.slotCells[0, 0];
 		cell.AtPosition.Clear();
 		Transform car = cell.cellVechicle;
-		cell.AddBlinker(1);
-		slot.SwapColumn(0, 0, 1);
+		PhotonView view = Game.Obj.GetComponent<PhotonView>();
+		view.RPC("DivertTrack", PhotonTargets.All, 0, 0, 0, 1);
+		view.RPC("DivertTrack", PhotonTargets.All, 0, 0, 0, 1);
+		Assert.Same(car, slot.slotCells[0, 1].cellVechicle);
 		Play.Do("wait 0.5");
 		Assert.NotEqual(Color.black, car.FindChild("BlinkerR").renderer.material.GetColor("_TintColor"));
 		Assert.Equal(Color.black, car.FindChild("BlinkerL").renderer.material.GetColor("_TintColor"));

@@ -44,6 +44,7 @@ public static class PhotonNetwork
 	/// <summary>The players of the room in the order they joined (the first is the master client), self included.</summary>
 	public static PhotonPlayer[] playerList => room == null ? new[] { me } : players.ToArray();
 	internal static PhotonPlayer masterClient => playerList[0];
+	public static bool isMasterClient => masterClient.isLocal;
 
 	static PhotonNetwork()
 	{

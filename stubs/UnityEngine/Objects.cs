@@ -153,6 +153,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, started;
 
 		public void Invoke(string method, float time) => Engine.invokes.Add((this, method, Time.time + time));
+		public void CancelInvoke(string method) => Engine.invokes.RemoveAll(i => i.b == this && i.method == method);
 		public static void print(object message) => Console.WriteLine(message);
 	}
 
