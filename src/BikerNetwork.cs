@@ -32,8 +32,8 @@ public class BikerNetwork : Photon.MonoBehaviour
             gameObject.AddComponent<BikerUI>();
             gameObject.AddComponent<BikerCamera>();
             gameObject.name += photonView.viewID;
-            // Local bikes use PositionID + 1 and remote ones PositionID, so the texture arrays
-            // need PositionID + 2 entries.
+            // Each bike takes its owner's PositionID + 1 and shows its owner's PositionID, so it
+            // looks the same on both clients; the texture arrays need three entries.
             int i = Game.PositionID + 1;
             bikerBody.renderer.material.SetTexture("_MainTex", bodyTextures[i]);
             bikeBody.renderer.material.SetTexture("_MainTex", bikeTextures[i]);
@@ -43,11 +43,12 @@ public class BikerNetwork : Photon.MonoBehaviour
         else
         {
             gameObject.name += photonView.viewID;
-            int i = Game.PositionID;
+            // The other player's PositionID is 1 - PositionID.
+            int i = 2 - Game.PositionID;
             bikerBody.renderer.material.SetTexture("_MainTex", bodyTextures[i]);
             bikeBody.renderer.material.SetTexture("_MainTex", bikeTextures[i]);
             biker.mapTexture = mapTextures[i];
-            biker.playerText.text = (Game.PositionID + 1).ToString();
+            biker.playerText.text = (1 - Game.PositionID).ToString();
         }
     }
     void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)

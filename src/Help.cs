@@ -79,13 +79,13 @@ public class Help : MonoBehaviour
 		holdTime = Time.time - hitTime;
 		seekXLen = Input.mousePosition.x - hitMouseX;
 
-		// A release within 0.5 s or after more than 300 pixels of travel turns the page; otherwise
-		// the scroller eases back to the current page.
+		// A release within 0.5 s or after more than 300 pixels of travel turns the page the way
+		// it moved, a tap with no travel not at all; otherwise the scroller eases back.
 		if (holdTime < 0.5f || Mathf.Abs (seekXLen) > 300) {
 
 			if (seekXLen < 0) {
 				xSeekTarget--;
-			} else {
+			} else if (seekXLen > 0) {
 				xSeekTarget++;
 			}
 			// Pages sit at x 0, -1 and -2; a leftward swipe moves to the next page.

@@ -53,7 +53,7 @@ public class MainMenu : MonoBehaviour {
 		mulpMenu = Resources.Load(loadPath + "Multiplayers") as GameObject;
 		
 		string playerName =  "Player" + Random.Range(999, 99999) ;
-		PlayerPrefs.SetString("PlayerName", playerName);
+		PlayerPrefs.SetString("PlayerName", PlayerPrefs.GetString("PlayerName", playerName));
 		Preference.PlayerName = PlayerPrefs.GetString("PlayerName");
 	}
 	
@@ -140,7 +140,7 @@ public class MainMenu : MonoBehaviour {
 	void OnInfo()
 	{
 		Destroy(mainMenuObj);
-		creditPageObj = Instantiate(creditPage) as GameObject;
+		CurrObj = creditPageObj = Instantiate(creditPage) as GameObject;
 		creditPageObj.name = "CreditsPage";
 	}
 	

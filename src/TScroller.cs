@@ -121,12 +121,19 @@ public class TScroller : MonoBehaviour
 
     public void Clear()
     {
-        // Only the bookkeeping lists are cleared; the GameObjects already created stay alive,
-        // helements keeps its entries, and stlist is not reset.
+        // The rows and their highlights are destroyed, so every list starts empty and aligned.
         posCur = new Vector2(Position.x, Screen.height - Position.y - 30);
+        for (int i = 0; i < elements.Count; i++)
+        {
+            Destroy(elements[i]);
+            Destroy(helements[i]);
+        }
         elements.Clear();
+        helements.Clear();
         slist.Clear();
         tlist.Clear();
+        stlist.Clear();
+        preSelection = -1;
     }
 
     public void AddItem(string iTem)
@@ -207,6 +214,12 @@ public class TScroller : MonoBehaviour
             helements.RemoveAt(indx);
             tlist.RemoveAt(indx);
             slist.RemoveAt(indx);
+
+            // The selection follows its row up, or ends with it.
+            if (preSelection == indx)
+                preSelection = -1;
+            else if (preSelection > indx)
+                preSelection--;
 
             Destroy(dObj);
             Destroy(dHObj);

@@ -133,7 +133,7 @@ public class Utility : MonoBehaviour
 		return Indx*1.4f-1.4f;
 	}
 	/// <summary>
-	/// Null input gives null; names with no match leave null entries.
+	/// Null input gives null; names with no match are left out, so callers can message every entry.
 	/// </summary>
 	public static GameObject[] GetGameObjects(string[] ObjectsName)
 	{
@@ -142,6 +142,6 @@ public class Utility : MonoBehaviour
 		{
 			objs[i] = GameObject.Find(ObjectsName[i]);
 		}
-		return objs;
+		return (objs != null) ? System.Array.FindAll(objs, obj => obj != null) : null;
 	}
 }

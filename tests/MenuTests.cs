@@ -58,5 +58,7 @@ public class MenuTests
 		Assert.Equal(-2, scroller.position.x, 1);
 		Play.Do("drag Page3 400 0", "wait 1");
 		Assert.Equal(-1, scroller.position.x, 1);
+		Play.Do("tap Page2", "wait 1");
+		Assert.Equal(-1, scroller.position.x, 1);
 	}
 }

@@ -29,7 +29,9 @@ public class NetworkTests
 		{
 			Assert.True(watch.Elapsed.TotalSeconds < 40, s);
 			Vector3 b = At(s, Regex.Escape(bike)).Single();
-			Vector3[] ahead = At(s, Vehicle).Where(v => v.z > b.z + 3).OrderBy(v => v.z).ToArray();
+			Vector3[] all = At(s, Vehicle);
+			Assert.DoesNotContain(all, v => all.Any(w => Math.Abs(w.z - v.z) is > 0.01f and < 5));
+			Vector3[] ahead = all.Where(v => v.z > b.z + 3).OrderBy(v => v.z).ToArray();
 			if (ahead.Length == 0)
 				continue;
 			Vector3 v = ahead[0];
@@ -81,6 +83,32 @@ public class NetworkTests
 		second.Until("text TElement", false);
 	}
 
+	/// <summary>Presses and lets go on the list's row with this text.</summary>
+	static void TapRow(TScroller list, string text)
+	{
+		Rect r = list.transform.Cast<Transform>().Select(t => t.guiText).Single(g => g && g.text == text).GetScreenRect();
+		Engine.Pointer(r.x + r.width / 2, r.y + r.height / 2, true);
+		Play.Do("wait 0.04", "release");
+	}
+
+	[Fact]
+	public void ThePlayerListReloadsAndKeepsItsSelectionInStepWhenARowGoes()
+	{
+		Play.Start();
+		GameObject manager = Play.Find("MenuManager");
+		manager.SendMessage("OnMultiPlayer");
+		TScroller list = Play.Find("TScroller").GetComponent<TScroller>();
+		list.AddItems(new[] { "A", "B", "C" });
+		list.AddItems(new[] { "D", "E", "F" });
+		Assert.Equal(new[] { "D", "E", "F" }, Rows(Play.Do("wait 0.1", "show")));
+		TapRow(list, "F");
+		manager.SendMessage("OnPhotonPlayerDisconnected", new PhotonPlayer { name = "F" });
+		TapRow(list, "D");
+		Assert.Equal("D", TScroller.selString);
+		Assert.Single(Regex.Matches(Play.Do("show"), "tappable TElement"));
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public async Task TwoPlayersMeetRideWithSharedTrafficPauseTogetherAndSeeBothScores()
 	{
@@ -92,8 +120,10 @@ public class NetworkTests
 		Proc b = ps.Player();
 		a.Until("Ready...");
 		b.Until("Ready...");
+		b.Do("tap Info");
 		Assert.Contains("text LoadingStatus \"Processing...\"", a.Do("tap Start", "tap Multiplayer", "tap TElement", "tap Play", "show"));
 		b.Until("text LoadingStatus \"Processing..\"");
+		Assert.DoesNotContain("CreditsPage", b.Do("wait 1.5", "show"));
 
 		string[] own = new[] { a, b }.Select(p =>
 		{
@@ -102,6 +132,9 @@ public class NetworkTests
 			return Assert.Single(bikes, n => p.Do("show " + n).Split('\n')[0].Contains("BikerCamera"));
 		}).ToArray();
 		Assert.NotEqual(own[0], own[1]);
+		string[] shown = new[] { a, b }.Select(p => p.Do("show")).ToArray();
+		foreach (string bike in own)
+			Assert.Equal(Text(shown[0], "texture " + Regex.Escape(bike)), Text(shown[1], "texture " + Regex.Escape(bike)));
 
 		a.Do("tap PauseButton");
 		b.Until("object PauseMenu(Clone)");
@@ -118,6 +151,7 @@ public class NetworkTests
 		foreach (var (p, s) in new[] { (a, ends[0]), (b, ends[1]) })
 		{
 			Assert.Contains("Slot Added", p.Log.ToString());
+			Assert.DoesNotContain("Error:", p.Log.ToString());
 			Assert.Matches("object " + Vehicle, p.Log.ToString());
 			Assert.All(Rows(s), r => Assert.Matches(@"^\d\.  .{10} - \d+$", r));
 			Assert.Equal(Rows(ends[0]).Select(r => r[4..]).Order(), Rows(s).Select(r => r[4..]).Order());
