@@ -19,7 +19,7 @@ public class EndMenu : MonoBehaviour {
 		userTxt = transform.FindChild("OtherPart/UserName").guiText;
 		scorePart = transform.FindChild("ScorePart").gameObject;
 		
-		if(SystemInfo.deviceModel== "iPad")
+		if(SystemInfo.deviceModel.StartsWith("iPad"))
 		{
 			scoreTxt.transform.Translate(0,-0.01f,0);	
 		}

@@ -19,7 +19,7 @@ public class KilometerReader : MonoBehaviour {
 	{
 		switch(SystemInfo.deviceModel)
 		{
-			case "iPad":
+			case string model when model.StartsWith("iPad"):
 			transform.localPosition=new Vector3(0.04839f,0.06214f,0.256f);
 			break;
 			

@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves this object by Offset once at Awake, only when the device model is exactly "iPad".
+/// Moves this object by Offset once at Awake, only on an iPad model.
 /// </summary>
 public class SetIPadPos : MonoBehaviour {
 	public Vector3 Offset=Vector3.zero;
 	// Use this for initialization
 	void Awake () 
 	{
-		if( SystemInfo.deviceModel == "iPad" )
+		if( SystemInfo.deviceModel.StartsWith("iPad") )
 		{
 			this.transform.Translate(Offset);
 		}

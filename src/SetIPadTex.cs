@@ -5,7 +5,7 @@ public class SetIPadTex : MonoBehaviour {
 	// Use this for initialization
 	void Awake () 
 	{
-		if( SystemInfo.deviceModel == "iPad" )
+		if( SystemInfo.deviceModel.StartsWith("iPad") )
 		{
 			this.guiTexture.texture=iPadTexture;
 			// Centers a full-screen inset on the GUITexture's anchor point.

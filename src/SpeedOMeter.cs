@@ -31,7 +31,7 @@ public class SpeedOMeter : MonoBehaviour
 	{
 		switch(SystemInfo.deviceModel)
 		{
-			case "iPad":
+			case string model when model.StartsWith("iPad"):
 			transform.localPosition=new Vector3(669.89f,97f,0);
 			break;
 			

@@ -27,7 +27,7 @@ public class TextFieldControl : MonoBehaviour {
 		
 		Position.x = Screen.width*transform.position.x - Position.width/2;
 		Position.y = (1-transform.position.y)*Screen.height;
-		if (SystemInfo.deviceModel == "iPad") {
+		if (SystemInfo.deviceModel.StartsWith("iPad")) {
 			Position.y += 15;
 		}
 		

@@ -35,14 +35,14 @@ public class DeviceTests
 	[Fact]
 	public void OnAnIPadTheHudButtonsEndMenuAndTextFieldMoveOrChangeTexture()
 	{
-		Play.Ride(false, "--device", "iPad");
+		Play.Ride(false, "--device", "iPad3,4");
 		Assert.Equal("iPadNormal", Play.Find("PauseButton").guiTexture.texture.name);
 		Assert.Equal(new Vector3(669.89f, 97, 0), Play.Find("SpeedOMeter").transform.localPosition);
 		Assert.Equal(new Vector3(0.04839f, 0.06214f, 0.256f), Play.Find("KilometerReader").transform.localPosition);
 		Play.Crash();
 		Assert.Equal(0.79f, Play.Find("ScoreText").transform.position.y, 3);
 
-		Play.Start(null, "--device", "iPad");
+		Play.Start(null, "--device", "iPad3,4");
 		Play.Do("send MenuManager OnMultiPlayer");
 		Assert.Equal((1 - 0.92f) * Screen.height + 15, Engine.Drawn.Single(d => d.kind == "field").rect.y, 3);
 
