@@ -16,12 +16,10 @@ public class PlayGameManager : Photon.MonoBehaviour {
 				return;
 			}
 			
-			float posXyz_3 = (Game.PositionID!=0) ? 1.4f : -1.4f;
-			float posXyz_4 = 3.0f;
-			Vector3 POSITION = new Vector3(posXyz_3,0f,posXyz_4);
+			Vector3 position = new Vector3((Game.PositionID!=0) ? 1.4f : -1.4f,0f,3.0f);
 
 			PhotonNetwork.isMessageQueueRunning = true;
-			Game.bTrans = PhotonNetwork.Instantiate(BikerPrefab.name, POSITION, Quaternion.identity, 0).transform;		
+			Game.bTrans = PhotonNetwork.Instantiate(BikerPrefab.name, position, Quaternion.identity, 0).transform;		
 		}
 	}
 	

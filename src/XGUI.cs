@@ -2,10 +2,6 @@ using UnityEngine;
 
 public abstract class XGUIAbstract
 {
-	static XGUIAbstract ()
-	{
-	}
-
 	private static float? _fixedDeltaTime;
 	private static float _timePassed;
 	protected static float framesPerSecond;
@@ -24,8 +20,7 @@ public abstract class XGUIAbstract
 				_fixedDeltaTime = Time.fixedDeltaTime;
 			}
 			
-			float? fixedDeltaTime = _fixedDeltaTime;
-			return fixedDeltaTime.Value;
+			return _fixedDeltaTime.Value;
 		}
 	}
 	
