@@ -60,11 +60,11 @@ public class BikerNetwork : Photon.MonoBehaviour
             stream.SendNext((int)biker.BikeSmokeState);
             stream.SendNext((int)biker.BikerState);
             stream.SendNext((int)biker.BikeAudioState);
-            stream.SendNext((float)biker.breakColor);
+            stream.SendNext(biker.breakColor);
             stream.SendNext(transform.position);
             stream.SendNext(transform.rotation);
-            stream.SendNext((Quaternion)biker.SteerPivot.rotation);
-            stream.SendNext((Quaternion)biker.WheelingPivot.rotation);            
+            stream.SendNext(biker.SteerPivot.rotation);
+            stream.SendNext(biker.WheelingPivot.rotation);            
         }
         else
         {            
