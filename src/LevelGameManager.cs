@@ -105,7 +105,7 @@ public class LevelGameManager : Photon.MonoBehaviour {
 	{
 		if (MainMenu.TogglerEnabled)
 		{
-			mainMenu.mulpMenuObj.SendMessage("RemotePlayer", player.name);
+			mainMenu.mulpMenuObj.SendMessage("RemovePlayer", player.name);
 		}
 	}
 	

@@ -47,9 +47,9 @@ public class Multiplayer : MonoBehaviour {
 		tScroller.AddItem(pName);
 	}
 	
-	void RemotePlayer(string pName)
+	void RemovePlayer(string pName)
 	{
-		tScroller.RemoteItem(pName);
+		tScroller.RemoveItem(pName);
 	}
 	
 	

@@ -183,7 +183,7 @@ public class TScroller : MonoBehaviour
         }
     }
 
-    public void RemoteItem(string rName)
+    public void RemoveItem(string rName)
     {
         // Only the first row with this text is removed.
         int indx = GetIndex(rName);
